@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class MenuManager : MonoBehaviour {
+    public MenuManager() {
+    }
+    public void StartGame() {
+        print("game started");
+        SceneManager.LoadScene("cutscene");
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class controlMenu : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+
+    }
+
+    void Update () {
+    }
+}
