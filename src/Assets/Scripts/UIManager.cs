@@ -35,6 +35,9 @@ public class UIManager : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
+        ObjectCounterHelperScript.listOfProduce.Clear(); // A new game: the last scene's produce is gone.
+        ObjectCounterHelperScript.baconCount = ObjectCounterHelperScript.breadCount = ObjectCounterHelperScript.pigCount = 0;
+        ObjectCounterHelperScript.wheatCount = ObjectCounterHelperScript.sandwichCount = 0;
         ObjectCounterHelperScript.baconCounter = baconCounter;
         ObjectCounterHelperScript.breadCounter = breadCounter;
         ObjectCounterHelperScript.pigCounter = pigCounter;

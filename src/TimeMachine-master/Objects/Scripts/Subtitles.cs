@@ -36,9 +36,9 @@ public class Subtitles : MonoBehaviour {
 		if (Input.GetMouseButtonDown (0)) {
 			text.color = Color.white;
 			if (!materialising && !waiting) {
-				lineIndex++;
 				if (lineIndex < lines.Length) {
 					text.text = lines [lineIndex];
+					lineIndex++;
 				} else {
 					SceneManager.LoadScene ("main_scene");
 				}
