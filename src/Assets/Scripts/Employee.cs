@@ -138,6 +138,7 @@ public class Employee : MonoBehaviour
                     {
                         last_machine.RemoveEmployee();
                     }
+                    last_machine = machine;
                 }
                 else if (last_machine != null)
                 {
@@ -147,7 +148,6 @@ public class Employee : MonoBehaviour
                 {
                     this.transform.position = lastPosition;
                 }
-                last_machine = machine;
             }
             else
             {
