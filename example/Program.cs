@@ -74,20 +74,14 @@ public static class Program
                     Press(words[0] == "down");
                     break;
                 case "button":
-                    var button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == words[1]);
-                    if (button == null)
-                        output.WriteLine("no active button: " + words[1]);
-                    else
+                    if (Named<Button>(words[1], output) is Button button)
                     {
                         button.Click();
                         Engine.Step(Frame);
                     }
                     break;
                 case "slide":
-                    var slider = UnityEngine.Object.FindObjectsOfType<Slider>().FirstOrDefault(s => s.name == words[1]);
-                    if (slider == null)
-                        output.WriteLine("no active slider: " + words[1]);
-                    else
+                    if (Named<Slider>(words[1], output) is Slider slider)
                     {
                         slider.value = Number(words[2]);
                         Engine.Step(Frame);
@@ -111,6 +105,15 @@ public static class Program
     }
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+
+    // The first active component of that type on an object of that name.
+    static T Named<T>(string name, TextWriter output) where T : Component
+    {
+        var found = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
+        if (found == null)
+            output.WriteLine("no active " + typeof(T).Name.ToLower() + ": " + name);
+        return found;
+    }
 
     // An object's place on the screen: UI objects are placed in pixels, the others through the camera.
     static Vector3? Target(string name, TextWriter output)
