@@ -30,11 +30,9 @@ namespace UnityEngine
             building = true;
             scenes[name]();
             building = false;
-            foreach (var obj in objects.ToList())
-                WakeOne(obj);
         }
 
-        // One frame: Starts, physics and 2D triggers, mouse messages, Update, destroys, then a pending scene load.
+        // One frame: Awake for objects not yet awake (a loaded scene's among them), Starts, physics and 2D triggers, mouse messages, Update, destroys, then a pending scene load.
         public static void Step(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
@@ -52,7 +50,7 @@ namespace UnityEngine
             foreach (var c in Live())
                 if (c.started && c.enabled && Alive(c))
                     Send(c, "Update");
-            foreach (var obj in doomed.ToList())
+            foreach (var obj in doomed)
             {
                 obj.transform.SetParent(null);
                 MarkDestroyed(obj);
