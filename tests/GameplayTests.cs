@@ -158,6 +158,8 @@ public class GameplayTests : GameTest
         Play("drag pig BaconMachine", "wait 10");
         Assert.Contains("GameOverMenuText: The future came to collect and found nothing.", Play("show"));
         Assert.Equal(0f, Time.timeScale);
+        Play("key Escape", "key Escape");
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]

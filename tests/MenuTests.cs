@@ -55,9 +55,13 @@ public class MenuTests : GameTest
         Play("button Start", "wait 0.1", "key Escape", "wait 0.1");
         Assert.Contains("TutorialText: Make food in the machines", Play("show"));
         Assert.Equal(0f, Time.timeScale);
+        Play("key Escape", "key Escape");
+        Assert.Equal(0f, Time.timeScale);
         Assert.Contains("TutorialText: Drag produce", Play("button OK", "show"));
         Assert.Equal(0f, Time.timeScale);
-        Assert.DoesNotContain("TutorialText", Play("button Skip", "wait 1", "show"));
+        Assert.DoesNotContain("TutorialText", Play("key Escape", "button Skip", "wait 1", "show"));
+        Assert.Equal(0f, Time.timeScale);
+        Play("key Escape");
         Assert.Equal(1f, Time.timeScale);
     }
 

@@ -198,8 +198,8 @@ public class GameMenuManager : MonoBehaviour
     {
         settingMenu.gameObject.SetActive(false);
         settingsOpen = false;
-        pausing = false;
-        Time.timeScale = 1f;
+        pausing = gameOver || win || tooltipOpen;
+        Time.timeScale = pausing ? 0f : 1f;
     }
 
     public void GameOver(int message)
@@ -241,9 +241,9 @@ public class GameMenuManager : MonoBehaviour
     {
         tooltip.gameObject.SetActive(false);
         tooltipOpen = false;
-        pausing = false;
+        pausing = gameOver || win || settingsOpen;
 
-        Time.timeScale = 1f;
+        Time.timeScale = pausing ? 0f : 1f;
     }
 
     public void SkipTutorial()
