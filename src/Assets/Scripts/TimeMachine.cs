@@ -156,19 +156,18 @@ public class TimeMachine : MonoBehaviour {
                 }
             }
         }
-        {
-            float currTime = Time.time;
-            removalList.Clear();
+        float currTime = Time.time;
+        removalList.Clear();
         for (int i = 0; i < paybackTimes.Count; i++) {
             if (paybackTimes[i] - currTime < warningTime) {
-                    impendingDeficit.Add(deficit[i]);
-                    removalList.Add(deficit[i]);
+                impendingDeficit.Add(deficit[i]);
+                removalList.Add(deficit[i]);
             }
         }
         //cleaning out the list of deficit and payback times
         foreach (string item in removalList) {
             int index = deficit.IndexOf(item);
-                paybackTimes.RemoveAt(index);
+            paybackTimes.RemoveAt(index);
             deficit.RemoveAt(index);
         }
         //check if we're ready to retrieval
@@ -177,13 +176,13 @@ public class TimeMachine : MonoBehaviour {
             retrievalDeficit = new string[impendingDeficit.Count];
             impendingDeficit.CopyTo(retrievalDeficit);
             string str = impendingDeficit.Count.ToString() + " TAKING: ";
-                impendingDeficit.Clear();
+            impendingDeficit.Clear();
             OpenPortal(true);
             foreach (var item in retrievalDeficit) {
                 str += item + ", ";
             }
             print(str);
-        }}
+        }
     }
 
     void OpenPortal(bool incoming) {
