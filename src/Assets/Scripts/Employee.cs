@@ -34,7 +34,7 @@ public class Employee : MonoBehaviour
         spriteRenderers = this.transform.GetComponentsInChildren<SpriteRenderer>();
         audioSource = GetComponent<AudioSource>();
         employeeIndex = StatsHelper.GenerateEmployee(player);
-        myHealthBar = Instantiate<HealthBarScript>(healthBar, UIHelper.uiCanvas.transform);
+        myHealthBar = Instantiate(healthBar, UIHelper.uiCanvas.transform);
         myHealthBar.employee = this;
     }
 	

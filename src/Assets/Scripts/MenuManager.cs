@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public class MenuManager : MonoBehaviour {
-    public MenuManager() {
-    }
     public void StartGame() {
         print("game started");
         SceneManager.LoadScene("cutscene");
