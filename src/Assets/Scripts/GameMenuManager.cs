@@ -131,9 +131,7 @@ public class GameMenuManager : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0) && !pausing && activeMenu != -1 && !opening)
         {
-            Vector3 mousePos = Input.mousePosition;
-
-            if (mousePos.x < 288 || Input.mousePosition.x > 672 || Input.mousePosition.y < 72 || Input.mousePosition.y > 468)
+            if (Input.mousePosition.x < 288 || Input.mousePosition.x > 672 || Input.mousePosition.y < 72 || Input.mousePosition.y > 468)
             {
                 CloseMenu();
             }
@@ -179,9 +177,7 @@ public class GameMenuManager : MonoBehaviour
             timeMachine.ClearChoices();
         }
 
-        
-            menus[activeMenu].gameObject.SetActive(false);
-        
+        menus[activeMenu].gameObject.SetActive(false);
         activeMenu = -1;
         closed = true;
     }
@@ -292,13 +288,9 @@ public class GameMenuManager : MonoBehaviour
         }
         else
         {
-            int c = 0;
             foreach (AudioSource source in soundAudio)
             {
-                
-                    source.volume = 0f;
-
-                c++;
+                source.volume = 0f;
             }
             soundMuted = true;
         }
