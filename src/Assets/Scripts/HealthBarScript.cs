@@ -62,18 +62,14 @@ public class HealthBarScript : MonoBehaviour {
                 scale.x = 0.5f - employee.hunger / 2;
                 healthBarForeground.rectTransform.localScale = scale;
 
-                var position = healthBarForeground.rectTransform.position;
-                position = healthBarBackground.rectTransform.position + new Vector3(-employee.hunger * 50, 0 , 0);
-                healthBarForeground.rectTransform.position = position;
+                healthBarForeground.rectTransform.position = healthBarBackground.rectTransform.position + new Vector3(-employee.hunger * 50, 0 , 0);
             }
             else
             {
                 setToolTipActive(false);
             }
 
-            Color targetColor = healthBarForeground.color;
-            targetColor = new Color(startColor.r + rate[0]*employee.hunger, startColor.g + rate[1]* employee.hunger, startColor.b + rate[2] * employee.hunger);
-            healthBarForeground.color = targetColor;
+            healthBarForeground.color = new Color(startColor.r + rate[0]*employee.hunger, startColor.g + rate[1]* employee.hunger, startColor.b + rate[2] * employee.hunger);
         }
     }
 
