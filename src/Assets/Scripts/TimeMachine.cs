@@ -87,7 +87,7 @@ public class TimeMachine : MonoBehaviour {
                 hands[0].active = true;
                 hands[1].active = true;
                 print("Suck count: " + retrievalDeficit.Length);
-                List<GameObject> removalList = new List<GameObject>();
+                List<GameObject> suckedProduce = new List<GameObject>();
                 if (retrievalDeficit.Length > 0 && incomingTunnel) {
                     incomingTunnel = false;
                     removed = new int[5];
@@ -99,11 +99,11 @@ public class TimeMachine : MonoBehaviour {
                             gameMenuManager.GameOver(0);
                         }
                         else {
-                            removalList.Add(sucked);
+                            suckedProduce.Add(sucked);
                         }
                     }
                     retrievalDeficit = new string[0];
-                    foreach (GameObject obj in removalList) {
+                    foreach (GameObject obj in suckedProduce) {
                         ObjectCounterHelperScript.RemoveProduce(obj);
                         obj.GetComponent<TestProduceScript>().Suck();
                     }
